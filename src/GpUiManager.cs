@@ -149,7 +149,7 @@ public class GpUiManager : MonoBehaviour
     int levelNumber = 0;
     public Animator anim;
 
-    private static RobotDied agh;
+    public static event RobotDied OnRobotDied;
     /// <summary>
     /// The halving runs on every enable, so re-enabling halves the rates again. With a base of 0.02
     /// per second on level 14 or later with double time owned, the rate becomes 0.005 and a full
@@ -893,9 +893,9 @@ public class GpUiManager : MonoBehaviour
         ManagePickUp();
         rescueControls[0].SetActive(false);
 
-        if (agh != null)
+        if (OnRobotDied != null)
         {
-            agh();
+            OnRobotDied();
 
         }
     }
