@@ -351,7 +351,15 @@ public class GamePlayManager : MonoBehaviour
 
     void ConsumePlayerHealth(float damage)
     {
-        playerControllerExtension.ApplyDamage(damage);
+        // While the shield is up, the hit drains the shield bar instead of health.
+        if (GameConstants.shield_check)
+        {
+            gpUiManager.shield_health_function();
+        }
+        else
+        {
+            playerControllerExtension.ApplyDamage(damage);
+        }
     }    
 
     void NormalizedHealthLeft(float healthLeft)

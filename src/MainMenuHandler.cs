@@ -19,6 +19,7 @@ public class MainMenuHandler : MonoBehaviour
     void Awake()
     {
         print(PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0).ToString());
+        ShowRateUsDialogue();
     }
 
     void Update()

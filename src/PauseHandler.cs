@@ -17,6 +17,16 @@ public class PauseHandler : MonoBehaviour
 	public static event RestartButtonPressed OnRestartPressed;
 	public static event ShowControls ShowGameControls;
 
+	public void PauseClicked()
+	{
+		// Stops scaled time, so timers and coroutines wait until Resume.
+		SoundManager.instance.PlayButtonClickSound();
+		gameObject.SetActive(true);
+		Time.timeScale = 0;
+		GpUiManager.gpui_instance.HideControls();
+		GpUiManager.gpui_instance.hide_conversion_buttons();
+	}
+
 	public void ResumeClicked()
 	{
 		// Restores normal time so physics and timed coroutines run again.
