@@ -1,4 +1,4 @@
-// The start: `game N`, `menu` or `levels` builds that scene, then each line of standard input is a
+// The start: `game N`, `menu [VISITS]` or `levels` builds that scene, then each line of standard input is a
 // player's act (wait S, press NAME, move X Y Z, key NAME); after each, one line of what the screen shows.
 using System;
 using System.Globalization;
@@ -9,11 +9,11 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Scene scene = args.Length > 1 && args[0] == "game" ? Scenes.Game(int.Parse(args[1]))
-			: args.Length > 0 && args[0] == "menu" ? Scenes.Menu()
+			: args.Length > 0 && args[0] == "menu" ? Scenes.Menu(args.Length > 1 ? int.Parse(args[1]) : 1)
 			: args.Length > 0 && args[0] == "levels" ? Scenes.Levels() : null;
 		if (scene == null)
 		{
-			Console.WriteLine("usage: game N | menu | levels");
+			Console.WriteLine("usage: game N | menu [VISITS] | levels");
 			return;
 		}
 		string line;

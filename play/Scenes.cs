@@ -34,7 +34,7 @@ public class Scene
 		{
 			line += " timer=" + hud.timerFiller.fillAmount.ToString("0.00") + " stamina=" + hud.staminaFiller.fillAmount.ToString("0.00")
 				+ " health=" + hud.healthBarFiller.fillAmount.ToString("0.00") + " shield=" + hud.shield_bar_image.fillAmount.ToString("0.00")
-				+ " enemies=" + hud.criminalCount.text
+				+ " enemies=" + hud.criminalCount.text + " rocket=" + (hud.rocketLauncherButton.interactable ? "ready" : "reloading")
 				+ (hud.objectiveDialogue.activeSelf ? " objective=\"" + hud.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().objectiveText.text + "\"" : "") + " robot=" + robot.transform.position + (robot.GetComponent<HeroCtrl>().PlayerState() ? " flying" : "");
 		}
 		if (levelSelection != null)
@@ -289,8 +289,10 @@ public static class Scenes
 		});
 	}
 
-	public static Scene Menu()
+	/// <summary>The main menu, entered the given number of times in a row, as a returning player would.</summary>
+	public static Scene Menu(int visits = 1)
 	{
+		for (int i = 1; i < visits; i++) { Menu(); }
 		return Load(() =>
 		{
 			Scene scene = new Scene();
