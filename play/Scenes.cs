@@ -213,17 +213,20 @@ public static class Scenes
 				model.isDualLevel = n == 2 || n == 4;
 				model.criminalCount = 2;
 				GameObject level = model.gameObject;
+				List<object> levelScripts = new List<object>();
 				if (n == 0)
 				{
-					Fill(Spot<TutorialHandler>("checkpoint", level.transform, new Vector3(0, 0, 20)));
-					Fill(Spot<TutorialHandler>("lastCheckpoint", level.transform, new Vector3(0, 0, 40))).isLastCheckpoint = true;
+					levelScripts.Add(Fill(Spot<TutorialHandler>("checkpoint", level.transform, new Vector3(0, 0, 20))));
+					TutorialHandler last = Fill(Spot<TutorialHandler>("lastCheckpoint", level.transform, new Vector3(0, 0, 40)));
+					last.isLastCheckpoint = true;
+					levelScripts.Add(last);
 				}
 				else if (n == 1)
 				{
 					KidnapedSceneHandler kidnap = level.AddComponent<KidnapedSceneHandler>();
 					kidnap.pickingSpot = Spot<PickUpHandler>("pickingSpot", level.transform, new Vector3(20, 0, 0), false).gameObject;
 					model.pickingPosition = kidnap.pickingSpot.transform;
-					Fill(kidnap);
+					levelScripts.Add(Fill(kidnap));
 				}
 				else if (n == 2 || n == 3)
 				{
@@ -233,7 +236,7 @@ public static class Scenes
 					heist.realCriminals = Enemies("realCriminals", level.transform, 2, robot.transform);
 					heist.pickingPosition = Spot<PickUpHandler>("pickingSpot", level.transform, new Vector3(20, 0, 0), false).gameObject;
 					model.pickingPosition = heist.pickingPosition.transform;
-					Fill(heist);
+					levelScripts.Add(Fill(heist));
 					if (n == 2) { manager.School_Attack_Handler = heist; } else { manager.Casino_Attack_Handler = heist; }
 				}
 				else if (n == 4)
@@ -245,11 +248,12 @@ public static class Scenes
 					model.pickingPosition = trios.pickingPosition.transform;
 					Spot<DropPerson>("dropSpot", level.transform, new Vector3(-20, 0, 0));
 					trios.criminals = Enemies("moreCriminals", level.transform, 2, robot.transform, false);
-					Fill(trios);
+					levelScripts.Add(Fill(trios));
 				}
 				else if (n == 5 || n == 6 || n == 10)
 				{
 					RobotBattleHandler battle = level.AddComponent<RobotBattleHandler>();
+					levelScripts.Add(battle);
 					battle.enemyWaves = new[] { Enemies("wave1", level.transform, 2, robot.transform, false), Enemies("wave2", level.transform, 2, robot.transform, false) };
 					if (n == 5) { manager.prisonEscapeHandler = battle; } else if (n == 6) { manager.scientificExperimentHandler = battle; } else { manager.robotBattleHandler = battle; }
 				}
@@ -259,13 +263,14 @@ public static class Scenes
 						typeof(petrolPumpBlastHandler), typeof(PersonHitHandler), typeof(RoofTopFireHandler) }[n - 7];
 					Component handler = level.AddComponent(intro);
 					intro.GetField("delayTime").SetValue(handler, 3f);
-					Fill(handler);
+					levelScripts.Add(Fill(handler));
 				}
 				if (n == 1 || n == 2 || n == 4) { Spot<FinalSpotHandler>("finalSpot", level.transform, new Vector3(0, 0, -20)); }
+				if (n == GameConstants.currentLevel) { scene.shown.AddRange(levelScripts); }
 			}
 			Fill(manager);
 
-			scene.shown.AddRange(new object[] { hud, manager, gun, objective });
+			scene.shown.AddRange(new object[] { hud, manager, gun, objective, hint });
 			Action<string, Action> button = (name, tap) => scene.buttons[name] = tap;
 			button("ok", objective.OkClicked);
 			button("fly", hud.flyButtonPressed);
