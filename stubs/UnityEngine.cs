@@ -32,7 +32,6 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public Vector3 eulerAngles;
-		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	public struct Color
@@ -62,8 +61,6 @@ namespace UnityEngine
 			go.transform.SetParent(null);
 			Engine.objects.Remove(go);
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Component : Object
@@ -226,6 +223,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		public static void print(object message) { Debug.Log(message); }
 		internal bool awoken, started;
 		List<Coroutine> coroutines = new List<Coroutine>();
 		List<KeyValuePair<double, string>> invokes = new List<KeyValuePair<double, string>>();
@@ -299,13 +297,11 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public float radius = 0.5f;
-		public bool enabled = true;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 		public Transform transform { get { return collider.transform; } }
 	}
@@ -328,7 +324,7 @@ namespace UnityEngine
 				if (t <= length && (!found || t < hitInfo.distance))
 				{
 					found = true;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = start + d * (t / length) };
+					hitInfo = new RaycastHit { collider = c, distance = t };
 				}
 			}
 			return found;
@@ -365,9 +361,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		public readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
 		public string state;
-		public void SetBool(string parameter, bool value) { bools[parameter] = value; }
+		public void SetBool(string parameter, bool value) { parameters[parameter] = value; }
 		public void Play(string stateName) { state = stateName; }
 	}
 
@@ -393,7 +389,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -425,7 +420,7 @@ namespace UnityEngine
 		public static void DeleteAll() { ints.Clear(); }
 	}
 
-	public enum KeyCode { Escape, Space, Return }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -510,7 +505,7 @@ namespace UnityEngine
 		internal static IEnumerable<Collider> Colliders(bool triggers)
 		{
 			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>())
-				.Where(c => c.enabled && c.isTrigger == triggers).ToArray();
+				.Where(c => c.isTrigger == triggers).ToArray();
 		}
 
 		/// <summary>A trigger tells its object's scripts when another collider first overlaps it.</summary>
