@@ -8,28 +8,11 @@ using Xunit;
 
 public class GameplayTests : SceneTest
 {
-	/// <summary>Loads the level, plays until its objective dialog is up (okAt s) and taps OK.</summary>
-	static Scene Play(int level, float okAt)
-	{
-		Scene s = Scenes.Game(level);
-		Engine.Run(okAt);
-		s.buttons["ok"]();
-		return s;
-	}
-
-	static void Move(Scene s, float x, float z)
-	{
-		s.robot.transform.position = new Vector3(x, 0, z);
-		Engine.Run(Engine.step);
-	}
-
 	/// <summary>Plays frames until done, at most 30 s.</summary>
 	static void RunUntil(Func<bool> done)
 	{
 		for (int i = 0; i < 900 && !done(); i++) { Engine.Run(Engine.step); }
 	}
-
-	static GamePlayManager Manager(Scene s) { return s.shown.OfType<GamePlayManager>().Single(); }
 
 	static StringWriter Log()
 	{

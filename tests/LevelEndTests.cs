@@ -4,23 +4,6 @@ using Xunit;
 
 public class LevelEndTests : SceneTest
 {
-	/// <summary>Starts level N, waits until its objective is up and taps OK.</summary>
-	static Scene Play(int level, float objectiveAt)
-	{
-		Scene scene = Scenes.Game(level);
-		Engine.Run(objectiveAt);
-		scene.buttons["ok"]();
-		return scene;
-	}
-
-	static void Move(Scene scene, float x, float z)
-	{
-		scene.robot.transform.position = new Vector3(x, 0, z);
-		Engine.Run(Engine.step);
-	}
-
-	static GamePlayManager Manager(Scene scene) { return scene.shown.OfType<GamePlayManager>().Single(); }
-
 	static float Health(Scene scene) { return scene.hud.healthBarFiller.fillAmount; }
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,4 +18,21 @@ public abstract class SceneTest
 		GameConstants.isShowingWarning = GameConstants.pickup_check = GameConstants.flying_check = GameConstants.shield_check = false;
 	}
 
+	/// <summary>Loads the level, plays until its objective dialog is up (okAt s) and taps OK.</summary>
+	protected static Scene Play(int level, float okAt)
+	{
+		Scene scene = Scenes.Game(level);
+		Engine.Run(okAt);
+		scene.buttons["ok"]();
+		return scene;
+	}
+
+	/// <summary>The start's `move X 0 Z`.</summary>
+	protected static void Move(Scene scene, float x, float z)
+	{
+		scene.robot.transform.position = new Vector3(x, 0, z);
+		Engine.Run(Engine.step);
+	}
+
+	protected static GamePlayManager Manager(Scene scene) { return scene.shown.OfType<GamePlayManager>().Single(); }
 }
