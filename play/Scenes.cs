@@ -8,7 +8,6 @@ using CnControls;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public class Scene
 {

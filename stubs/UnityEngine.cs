@@ -68,7 +68,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		internal Component Copy() { return (Component)MemberwiseClone(); }
