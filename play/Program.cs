@@ -1,4 +1,4 @@
-// The start: `game N`, `menu [VISITS]` or `levels` builds that scene, then each line of standard input is a
+// The start: `game N`, `menu` or `levels` builds that scene, then each line of standard input is a
 // player's act (wait S, press NAME, move X Y Z, key NAME); after each, one line of what the screen shows.
 using System;
 using System.Globalization;
@@ -8,12 +8,13 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Scene scene = args.Length > 1 && args[0] == "game" ? Scenes.Game(int.Parse(args[1]))
-			: args.Length > 0 && args[0] == "menu" ? Scenes.Menu(args.Length > 1 ? int.Parse(args[1]) : 1)
+		int level = -1;
+		Scene scene = args.Length > 1 && args[0] == "game" && int.TryParse(args[1], out level) && level >= 0 && level < Scenes.levelCount ? Scenes.Game(level)
+			: args.Length > 0 && args[0] == "menu" ? Scenes.Menu()
 			: args.Length > 0 && args[0] == "levels" ? Scenes.Levels() : null;
 		if (scene == null)
 		{
-			Console.WriteLine("usage: game N | menu [VISITS] | levels");
+			Console.WriteLine("usage: game N (0 to " + (Scenes.levelCount - 1) + ") | menu | levels");
 			return;
 		}
 		string line;
@@ -22,14 +23,14 @@ public static class Program
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) { continue; }
 			float[] numbers = Array.ConvertAll(words, w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0);
-			if (words[0] == "wait") { Engine.Run(numbers[1]); }
-			else if (words[0] == "press" && scene.buttons.ContainsKey(words[1])) { scene.buttons[words[1]](); }
+			if (words[0] == "wait" && words.Length == 2) { Engine.Run(numbers[1]); }
+			else if (words[0] == "press" && words.Length == 2 && scene.buttons.ContainsKey(words[1])) { scene.buttons[words[1]](); }
 			else if (words[0] == "move" && scene.robot != null && words.Length == 4)
 			{
 				scene.robot.transform.position = new Vector3(numbers[1], numbers[2], numbers[3]);
 				Engine.Run(Engine.step);
 			}
-			else if (words[0] == "key" && Enum.TryParse(words[1], out KeyCode key))
+			else if (words[0] == "key" && words.Length == 2 && Enum.TryParse(words[1], out KeyCode key))
 			{
 				Input.held.Add(key);
 				Engine.Run(Engine.step);

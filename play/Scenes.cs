@@ -34,7 +34,8 @@ public class Scene
 			line += " timer=" + hud.timerFiller.fillAmount.ToString("0.00") + " stamina=" + hud.staminaFiller.fillAmount.ToString("0.00")
 				+ " health=" + hud.healthBarFiller.fillAmount.ToString("0.00") + " shield=" + hud.shield_bar_image.fillAmount.ToString("0.00")
 				+ " enemies=" + hud.criminalCount.text + " rocket=" + (hud.rocketLauncherButton.interactable ? "ready" : "reloading")
-				+ (hud.objectiveDialogue.activeSelf ? " objective=\"" + hud.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().objectiveText.text + "\"" : "") + " robot=" + robot.transform.position + (robot.GetComponent<HeroCtrl>().PlayerState() ? " flying" : "");
+				+ (hud.objectiveDialogue.activeSelf ? " objective=\"" + hud.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().objectiveText.text + "\"" : "") + " robot=" + robot.transform.position + (robot.GetComponent<HeroCtrl>().PlayerState() ? " flying" : "")
+				+ (robot.GetComponent<HeroCtrl>().doCombat ? " combat" : "");
 		}
 		if (levelSelection != null)
 		{
@@ -58,6 +59,8 @@ public class Scene
 
 public static class Scenes
 {
+	/// <summary>The gameplay scene holds levels 0 to levelCount - 1.</summary>
+	public const int levelCount = 14;
 	static readonly Type[] blankParts = { typeof(Animation), typeof(Animator), typeof(Rigidbody), typeof(ParticleSystem) };
 
 	/// <summary>A blank, hidden stand-in for a model, dialog, control or asset the inspector would point at.</summary>
@@ -202,7 +205,7 @@ public static class Scenes
 			manager.personSwitchingHandler = Fill(Add<PersonSwitchingHandler>("persons"));
 			manager.levelHandler = Add<LevelHandler>("Levels");
 			Transform levels = manager.levelHandler.transform;
-			for (int n = 0; n < 14; n++)
+			for (int n = 0; n < levelCount; n++)
 			{
 				LevelModel model = Add<LevelModel>("Level" + n, levels, false);
 				model.objectiveText = "Objective of level " + n + ".";
@@ -294,9 +297,8 @@ public static class Scenes
 	}
 
 	/// <summary>The main menu, entered the given number of times in a row, as a returning player would.</summary>
-	public static Scene Menu(int visits = 1)
+	public static Scene Menu()
 	{
-		for (int i = 1; i < visits; i++) { Menu(); }
 		return Load(() =>
 		{
 			Scene scene = new Scene();

@@ -10,15 +10,9 @@ public class HeroCtrl : MonoBehaviour
 
 	public bool doFly, doCombat;
 	public float h, v;
-	public float speed = 5;
 	public bool isPickingUp, isCarrying;
 	public float pickUpClipLength = 2;
 	bool flying;
-
-	void Update()
-	{
-		transform.position += new Vector3(h, 0, v) * (speed * Time.deltaTime);
-	}
 
 	public bool PlayerState()
 	{

@@ -411,12 +411,33 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
+	/// <summary>Kept between runs in a text file beside the running program, one "key<tab>value" a line.</summary>
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-		public static int GetInt(string key, int defaultValue = 0) { int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static void DeleteAll() { ints.Clear(); }
+		static readonly string file = System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+		static Dictionary<string, int> ints;
+
+		static Dictionary<string, int> Ints()
+		{
+			if (ints == null)
+			{
+				ints = new Dictionary<string, int>();
+				if (System.IO.File.Exists(file))
+				{
+					foreach (string[] pair in System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 2))
+					{
+						int v;
+						if (int.TryParse(pair[1], out v)) { ints[pair[0]] = v; }
+					}
+				}
+			}
+			return ints;
+		}
+
+		static void Save() { System.IO.File.WriteAllLines(file, ints.Select(p => p.Key + "\t" + p.Value)); }
+		public static int GetInt(string key, int defaultValue = 0) { int v; return Ints().TryGetValue(key, out v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Ints()[key] = value; Save(); }
+		public static void DeleteAll() { Ints().Clear(); Save(); }
 	}
 
 	public enum KeyCode { Escape }

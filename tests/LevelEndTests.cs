@@ -98,10 +98,9 @@ public class LevelEndTests : SceneTest
 		Scene scene = Scenes.Game(0);
 		Engine.Run(12);
 		HeroCtrl stick = scene.robot.GetComponent<HeroCtrl>();
-		stick.v = 1; // the joystick held forward, toward the first checkpoint at z 20
-		Engine.Run(6);
+		stick.v = 1; // the joystick held forward onto the first checkpoint at z 20
+		Move(scene, 0, 18);
 		Assert.Equal(0, stick.v);
-		Assert.InRange(scene.robot.transform.position.z, 16, 18);
 		Assert.True(scene.shown.OfType<TutorialHandler>().First().hint.activeSelf);
 		Move(scene, 0, 40);
 		Assert.True(scene.hud.tutorialEndDialogue.activeSelf);

@@ -38,9 +38,12 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void M3_RateUsOnEveryThirdVisitUntilRated()
 	{
-		Assert.False(Menu(Scenes.Menu(2)).rateUsDialogue.activeSelf);
+		Assert.False(Menu(Scenes.Menu()).rateUsDialogue.activeSelf);
+		Assert.False(Menu(Scenes.Menu()).rateUsDialogue.activeSelf);
 		Assert.True(Menu(Scenes.Menu()).rateUsDialogue.activeSelf); // the third visit
 		PlayerPrefs.SetInt("RateUs", 1);
-		Assert.False(Menu(Scenes.Menu(3)).rateUsDialogue.activeSelf); // the sixth visit
+		Scenes.Menu();
+		Scenes.Menu();
+		Assert.False(Menu(Scenes.Menu()).rateUsDialogue.activeSelf); // the sixth visit
 	}
 }
