@@ -31,11 +31,12 @@ public class Scene
 		string line = "t=" + Time.time.ToString("0.0") + " timeScale=" + Time.timeScale + " level=" + GameConstants.currentLevel;
 		if (hud != null)
 		{
+			HeroCtrl hero = robot.GetComponent<HeroCtrl>();
 			line += " timer=" + hud.timerFiller.fillAmount.ToString("0.00") + " stamina=" + hud.staminaFiller.fillAmount.ToString("0.00")
 				+ " health=" + hud.healthBarFiller.fillAmount.ToString("0.00") + " shield=" + hud.shield_bar_image.fillAmount.ToString("0.00")
 				+ " enemies=" + hud.criminalCount.text + " rocket=" + (hud.rocketLauncherButton.interactable ? "ready" : "reloading")
-				+ (hud.objectiveDialogue.activeSelf ? " objective=\"" + hud.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().objectiveText.text + "\"" : "") + " robot=" + robot.transform.position + (robot.GetComponent<HeroCtrl>().PlayerState() ? " flying" : "")
-				+ (robot.GetComponent<HeroCtrl>().doCombat ? " combat" : "");
+				+ (hud.objectiveDialogue.activeSelf ? " objective=\"" + hud.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().objectiveText.text + "\"" : "") + " robot=" + robot.transform.position + (hero.PlayerState() ? " flying" : "")
+				+ (hero.doCombat ? " combat" : "");
 		}
 		if (levelSelection != null)
 		{
@@ -296,7 +297,7 @@ public static class Scenes
 		});
 	}
 
-	/// <summary>The main menu, entered the given number of times in a row, as a returning player would.</summary>
+	/// <summary>The main menu; each load is one visit.</summary>
 	public static Scene Menu()
 	{
 		return Load(() =>

@@ -421,15 +421,9 @@ namespace UnityEngine
 		{
 			if (ints == null)
 			{
-				ints = new Dictionary<string, int>();
-				if (System.IO.File.Exists(file))
-				{
-					foreach (string[] pair in System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 2))
-					{
-						int v;
-						if (int.TryParse(pair[1], out v)) { ints[pair[0]] = v; }
-					}
-				}
+				ints = System.IO.File.Exists(file)
+					? System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+					: new Dictionary<string, int>();
 			}
 			return ints;
 		}
