@@ -231,7 +231,7 @@ public class GamePlayManager : MonoBehaviour
         {
             GameConstants.isShowingWarning = true;
             SoundManager.instance.PlayWarningBeepSound(true);
-            StartCoroutine(DisplayWarning());
+            StartCoroutine("DisplayWarning");
             // Stops only the beep after 10 s; the texture keeps blinking until the warning is
             // cancelled.
             StartCoroutine(OffBeepSound());
@@ -241,7 +241,7 @@ public class GamePlayManager : MonoBehaviour
     {
         GameConstants.isShowingWarning = false;
         SoundManager.instance.PlayWarningBeepSound(false);
-        StopCoroutine(DisplayWarning());
+        StopCoroutine("DisplayWarning");
         SetTexture(robotTextures[GameConstants.currentRobot]);
     }
 
@@ -257,7 +257,7 @@ public class GamePlayManager : MonoBehaviour
             SetTexture(robotDeathTexture);
             yield return new WaitForSeconds(0.75f);
             SetTexture(robotTextures[GameConstants.currentRobot]);
-            StartCoroutine(DisplayWarning());
+            StartCoroutine("DisplayWarning");
         }
     }
 

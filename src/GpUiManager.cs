@@ -186,7 +186,7 @@ public class GpUiManager : MonoBehaviour
     {
         // The default here is levelNumber, not 0. With no saved value and levelNumber 0, this
         // writes 1.
-        if (PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, levelNumber) <= 1)
+        if (PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, levelNumber) < 1)
         {
             PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, levelNumber + 1);
         }
@@ -232,9 +232,9 @@ public class GpUiManager : MonoBehaviour
             }
         }
 
-        // This check ignores isGamePaused and repeats on every frame the bar is exactly 0. Reason
-        // 1 means health ran out.
-        if (healthBarFiller.fillAmount == 0)
+        // This check ignores isGamePaused and is skipped once HealthLost has run. Reason 1 means
+        // health ran out.
+        if (healthBarFiller.fillAmount == 0 && !once)
         {
             SoundManager.instance.PlayRobotDeathSound();
             GameConstants.reasonOfFailure = 1;
@@ -603,7 +603,10 @@ public class GpUiManager : MonoBehaviour
         arm_shield.SetActive(false);
         back_shield.SetActive(true);
         StartCoroutine(pickup_camera());
-        OnPickUpPressed();
+        if (OnPickUpPressed != null)
+        {
+            OnPickUpPressed();
+        }
         rescueControls[0].SetActive(false);
     }
 
@@ -884,6 +887,7 @@ public class GpUiManager : MonoBehaviour
     /// </summary>
     void HealthLost()
     {
+        once = true;
         SoundManager.instance.PlayWarningBeepSound(false);
         GameConstants.isShowingWarning = false;
         SoundManager.instance.playerDied = true;

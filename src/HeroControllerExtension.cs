@@ -48,7 +48,7 @@ public class HeroControllerExtension : MonoBehaviour
     /// </summary>
     public void ApplyDamage(float damage)
     {
-        if (!GameConstants.levelFailed || !GameConstants.levelComplete)
+        if (!GameConstants.levelFailed && !GameConstants.levelComplete)
         {
 
             healthLeft -= damage;

@@ -115,7 +115,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 				} else {
 					if (!onceAgain) {
 						onceAgain = true;
-						StartCoroutine (scanTarget ());
+						StartCoroutine ("scanTarget");
 					}
 				}
 			}
@@ -126,6 +126,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 				redCrossHair.SetActive (false);
 				isTargetLocked = false;
 				scanner.SetActive (false);
+				StopCoroutine ("scanTarget");
 				targetLocked.SetActive (false);
 				onceAgain = false;
 

@@ -129,6 +129,9 @@ public class GameplayTests : SceneTest
 	[Fact]
 	public void G6_HitsWarnThenDeathSceneAndFailForHealth()
 	{
+		int died = 0;
+		GpUiManager.RobotDied count = () => died++;
+		GpUiManager.OnRobotDied += count;
 		Scene s = Scenes.Game(3);
 		GpUiManager h = s.hud;
 		Engine.Run(12);
@@ -146,6 +149,8 @@ public class GameplayTests : SceneTest
 		Engine.Run(9);
 		Assert.True(h.levelFailDialogue.activeSelf && h.reasonsOfLevelFail[1].activeSelf && h.doubleHealthButton.activeSelf);
 		Assert.Equal(0, s.robot.GetComponent<HeroControllerExtension>().healthLeft);
+		GpUiManager.OnRobotDied -= count;
+		Assert.Equal(1, died); // the empty bar kills the robot once
 	}
 
 	[Fact]
@@ -156,7 +161,11 @@ public class GameplayTests : SceneTest
 		CharacterDamage enemy = Manager(s).School_Attack_Handler.realCriminals.transform.GetChild(0).GetComponent<CharacterDamage>();
 		Assert.True(gun.scanner.activeSelf && !gun.firing);
 		Assert.Equal(100, enemy.hitPoints);
-		Engine.Run(0.5f);
+		Move(s, 50, 0); // the gun turns away from both criminals for a frame
+		Move(s, 0, 0);
+		Engine.Run(0.45f);
+		Assert.False(gun.firing); // the dropped scan locks nothing; a fresh one runs
+		Engine.Run(0.1f);
 		Assert.True(gun.targetLocked.activeSelf && gun.firing);
 		float hp = enemy.hitPoints;
 		Engine.Run(Engine.step);
@@ -298,7 +307,8 @@ public class GameplayTests : SceneTest
 		Assert.True(s.hud.levelFailDialogue.activeSelf);
 		Move(s, 5, 10);
 		Engine.Run(20);
-		Assert.True(Manager(s).robotDeathScene.activeSelf);
+		Assert.Equal(1, s.hud.healthBarFiller.fillAmount); // no hits once the level has failed
+		Assert.False(Manager(s).robotDeathScene.activeSelf);
 		Assert.Single(Regex.Matches(log.ToString(), "Failed"));
 		Assert.False(s.hud.doubleHealthButton.activeSelf || s.hud.reasonsOfLevelFail[1].activeSelf);
 	}
