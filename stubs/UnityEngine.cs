@@ -261,7 +261,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
 		public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.methodName == methodName); }
 
 		public void Invoke(string methodName, float time)
