@@ -29,7 +29,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 	public bool firing;
 	public bool stopping;
 
-	ParticleSystem pst;
+	ParticleSystem tracerParticles;
 	public bool gunStartFiring = false;
 	bool once = false;
 	public Transform startPosition;
@@ -51,9 +51,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 	void Start()
 	{
 
-		pst = bulletTracer.GetComponent<ParticleSystem>();
-
-		var em = pst.emission;
+		tracerParticles = bulletTracer.GetComponent<ParticleSystem>();
 
 
 	}
@@ -102,7 +100,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 						StartCoroutine("spawnEmptyBullets");
 					}
 
-					var em = pst.emission;
+					var em = tracerParticles.emission;
 					em.enabled = true;
 					SoundManager.instance.SetMiniGunFiredSound(true);
 
@@ -139,7 +137,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 				
 				miniGun_FrontSideRotator.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
 
-				var em = pst.emission;
+				var em = tracerParticles.emission;
 				em.enabled = false;
 
 				gun_object.GetComponent<Animation> ().Stop ();
@@ -161,9 +159,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 		}
 	}
 
-	public void fireButton_State(bool temp)
+	public void fireButton_State(bool pressed)
 	{
-		if (temp)
+		if (pressed)
 		{
 			gunStartFiring = true;
 		}
