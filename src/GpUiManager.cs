@@ -838,9 +838,9 @@ public class GpUiManager : MonoBehaviour
         ConsoliGSSUtills.showAd(adNumber);
     }
 
-    public void UpdateEnemyBar(string enemiesKilledSoFar)
+    public void UpdateEnemyBar(string enemyCountText)
     {
-        criminalCount.text = enemiesKilledSoFar;
+        criminalCount.text = enemyCountText;
     }
 
     /// <summary>

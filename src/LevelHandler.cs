@@ -143,7 +143,7 @@ public class LevelHandler : MonoBehaviour
             }
         }
         // The level object is activated only here, 9 seconds after enable.
-        levelModel = transform.transform.GetChild(currentLevel).GetComponent<LevelModel>();
+        levelModel = transform.GetChild(currentLevel).GetComponent<LevelModel>();
         levelModel.gameObject.SetActive(true);
         // Started by name so StopCoroutine("spawn") can cancel the placement.
         StartCoroutine("spawn");
