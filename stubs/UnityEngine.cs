@@ -169,8 +169,8 @@ namespace UnityEngine
 			{
 				Component k = c.Copy();
 				k.gameObject = copy;
-				if (k is Transform) { ((Transform)k).children = new List<Transform>(); ((Transform)k).parent = null; copy.transform = (Transform)k; }
-				if (k is MonoBehaviour) { ((MonoBehaviour)k).Reset(); }
+				if (k is Transform t) { t.children = new List<Transform>(); t.parent = null; copy.transform = t; }
+				if (k is MonoBehaviour m) { m.Reset(); }
 				copy.components.Add(k);
 			}
 			copy.transform.SetParent(parent);
